@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Collections;
+using TodoAndNotTodo;
 
 namespace TodoAnalyse
 {

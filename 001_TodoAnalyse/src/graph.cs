@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using TodoAndNotTodo;
 
 namespace TodoAnalyse
 {

@@ -157,6 +157,28 @@ namespace TodoAndNotTodo
 		}
 
 		/// <summary>
+		/// Turns "yyyyMMdd" into "yyyy/MM/dd".
+		/// </summary>
+		public static string getDataStr3(string str)
+		{
+			return str.Substring(0,4)+"/"+str.Substring(4,2)+"/"+str.Substring(6,2);
+		}
+
+		/// <summary>
+		/// Returns the length of str and how often c stands in it, e.g. "0110" and '0' give {4,2}.
+		/// </summary>
+		public static int[] getint(string str,char c)
+		{
+			int cnt=0;
+			foreach(char ch in str){
+				if(ch==c){
+					cnt++;
+				}
+			}
+			return new int[]{str.Length,cnt};
+		}
+
+		/// <summary>
 		/// Minutes to "HH:mm", for example "135" gives "02:15"; text that does not parse gives
 		/// "00:00".
 		/// </summary>
