@@ -346,6 +346,18 @@ namespace Tests
         }
 
         [Fact]
+        public void Close_MovesEveryCheckRecordOlderThan31DaysToHistory()
+        {
+            var days = new[] { 40, 35, 33, 2 }.Select(n => DateTime.Now.AddDays(-n).ToString("yyyyMMdd")).ToArray();
+            Put("data/todo2_.txt", string.Concat(days.Select(d => Rec("", d, "0k"))));
+            Stop(Start());
+            Assert.Equal(new[] { days[3] }, new datadetail(Util.GetDataPath("todo2_.txt")).ary0.Cast<string>());
+            ArrayList keys, rows, memos;
+            Util.readFile(Util.GetHistoryPath("todo2_.txt"), out keys, out rows, out memos);
+            Assert.Equal(days.Take(3), rows.Cast<string[]>().Select(r => r[1]));
+        }
+
+        [Fact]
         public void HelpPageAndAnalyzeProgramSitBesideTheExe()
         {
             Assert.True(File.Exists(Path.Combine(App, "TodoAndNotTodoHelp", "help.html")));

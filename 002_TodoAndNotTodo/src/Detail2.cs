@@ -71,21 +71,21 @@ namespace TodoAndNotTodo
 			// 
 			// rdoTodo
 			// 
-			this.rdoTodo.AutoSize = true;
 			this.rdoTodo.Checked = true;
 			this.rdoTodo.ForeColor = System.Drawing.Color.Blue;
 			this.rdoTodo.Location = new System.Drawing.Point(50, 34);
 			this.rdoTodo.Name = "rdoTodo";
+			this.rdoTodo.Size = new System.Drawing.Size(70, 16);
 			this.rdoTodo.TabIndex = 1;
 			this.rdoTodo.TabStop = true;
 			this.rdoTodo.Text = "Todo";
 			// 
 			// rdoNotTodo
 			// 
-			this.rdoNotTodo.AutoSize = true;
 			this.rdoNotTodo.ForeColor = System.Drawing.Color.Red;
-			this.rdoNotTodo.Location = new System.Drawing.Point(120, 34);
+			this.rdoNotTodo.Location = new System.Drawing.Point(130, 34);
 			this.rdoNotTodo.Name = "rdoNotTodo";
+			this.rdoNotTodo.Size = new System.Drawing.Size(90, 16);
 			this.rdoNotTodo.TabIndex = 2;
 			this.rdoNotTodo.Text = "NotTodo";
 			// 

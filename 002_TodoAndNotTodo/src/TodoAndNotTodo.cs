@@ -878,6 +878,7 @@ namespace TodoAndNotTodo
 					ddt_2.get(key,out aryy,out dtm);
 					Util.AppendFile(Util.GetHistoryPath("todo2_.txt"),aryy,dtm);
 					ddt_2.delete(key);
+					i--;
 				}
 			}
 
