@@ -191,6 +191,7 @@ namespace Tests
             var ddt1 = Get<datadetail>(f, "ddt1");
             var ddtT = Get<datadetail>(f, "ddtT");
             Select(f, "A");
+            Assert.Equal("m", Get<TextBox>(f, "todotext").Text);
             var d = new Detail(ref lv, ref ddt1, ref ddtT, true);
             Assert.Equal("00:40", Get<TextBox>(d, "txtKeika").Text);
             Assert.Equal("01:00", Get<TextBox>(d, "txtSagyo").Text);
