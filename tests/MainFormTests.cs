@@ -128,6 +128,7 @@ namespace Tests
         [Fact]
         public void TaskRow_PriorityEstimateColourTimingScheduleAndPinnedEnd()
         {
+            AwayFromMinuteEnd();
             Put("data/todo.txt", Rec("", "A", "1", "White", "60") + Rec("", "B", "", "White", "30"));
             var f = Start();
             var a = Select(f, "A");
@@ -184,6 +185,7 @@ namespace Tests
         [Fact]
         public void Detail_EditsTaskInPlace_RefusesDuplicateName_CountsRunningTimeOnce()
         {
+            AwayFromMinuteEnd();
             var start = DateTime.Now.AddMinutes(-30).ToString("yyyyMMddHHmm");
             Put("data/todo.txt", Rec("m", "A", "1", "White", "60", start, "10") + Rec("", "B", "", "White"));
             var f = Start();

@@ -25,6 +25,12 @@ namespace Tests
                 File.Delete(Path.Combine(App, f));
         }
 
+        /// <summary>Timing is counted in whole minutes: keep a test clear of a minute's turn.</summary>
+        protected static void AwayFromMinuteEnd()
+        {
+            if (DateTime.Now.Second > 55) System.Threading.Thread.Sleep(5000);
+        }
+
         /// <summary>One record as Util.writeFile lays it out: fields, then the free text.</summary>
         protected static string Rec(string memo, params string[] fields)
         {
