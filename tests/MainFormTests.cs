@@ -88,6 +88,15 @@ namespace Tests
             Assert.Equal("", Field(f, "資料 作成", Const.start_4));
             Assert.Equal(12, Field(f, "会議", Const.start_4).Length);
             Assert.EndsWith("★", Select(f, "会議").SubItems[4].Text);
+            // Under Mono Ctrl+Enter comes as KeyDown Enter with Control, then KeyPress '\r'.
+            foreach (var keys in new[] { Keys.Enter | Keys.Control, Keys.Enter })
+            {
+                tb.Text = keys == Keys.Enter ? "電話" : "メール";
+                Call(f, "textBox1_KeyDown", tb, new KeyEventArgs(keys));
+                Call(f, "textBox1_KeyPress", tb, new KeyPressEventArgs('\r'));
+            }
+            Assert.Equal(12, Field(f, "メール", Const.start_4).Length);
+            Assert.Equal("", Field(f, "電話", Const.start_4));
             Stop(f);
 
             var recent = new datadetail(Util.GetDataPath("recent.txt"));
@@ -256,6 +265,8 @@ namespace Tests
             lv1.Items[0].Checked = true;
             Assert.Equal("50%", f.Text);
             Call(f, "BtnCheck_Click", null, EventArgs.Empty);
+            Call(f, "listView1_Enter", lv1, EventArgs.Empty);
+            Assert.Equal("50%", f.Text);
             var today = DateTime.Now.AddHours(-3).ToString("yyyyMMdd");
             Assert.Equal(new[] { today, "0" + key, "120261201000000" },
                 (string[])Get<datadetail>(f, "ddt_2").ary1[0]);
@@ -328,6 +339,8 @@ namespace Tests
             var monday = new DateTime(2026, 12, 14, 17, 0, 0);
             Assert.Equal(monday.AddHours(18), Call(f, "getdtm", monday, 120));
             Assert.Equal(monday.AddHours(-7), Call(f, "getdtm", monday.AddDays(-1), 60));
+            // At 17:30 Monday's 8 hours are used up: half an hour ends Tuesday 09:30.
+            Assert.Equal(monday.AddHours(16.5), Call(f, "getdtm", monday.AddMinutes(30), 30));
             f.Dispose();
         }
 

@@ -247,8 +247,8 @@ namespace TodoAndNotTodo
 		/// </summary>
 		private void _keydown(object sender,System.Windows.Forms.KeyEventArgs e)
 		{
+			state = 0;
 			if(e.Modifiers==Keys.Control) {
-				state = 0;
 				if(e.KeyCode==Keys.Enter) {
 					state = 2;
 				} else if(e.KeyCode==Keys.R) {
@@ -777,9 +777,9 @@ namespace TodoAndNotTodo
 
 					ddt1.sort();
 					sort();
-					// A '\n' KeyChar comes from Ctrl+Enter. The new task is started at once, with
-					// the filter cleared for a moment so the row can be found, and then restored.
-					if(e.KeyChar=='\n') {
+					// Ctrl+Enter (KeyChar '\n', or state 2 where it comes as '\r') starts the new task at
+					// once, with the filter cleared for a moment so the row can be found, and then restored.
+					if(e.KeyChar=='\n'||state==2) {
 						state = 0;
 						string oldFilter = textFilter.Text;
 						if(oldFilter.Length>0) {
@@ -1245,9 +1245,10 @@ namespace TodoAndNotTodo
 							int m = dtm.Minute-int.Parse(str[4].Substring(3,2));
 							tuihi -= (k*60+m);
 						}
-						// Past the day's end nothing is booked today. The time is only moved to
-						// the next midnight, and the weekday is matched again there.
-						if(dtm.Hour*60+dtm.Minute<=iddt) {
+						// Past the day's end, or with the day's working time used up, nothing is
+						// booked today. The time is only moved to the next midnight, and the
+						// weekday is matched again there.
+						if(dtm.Hour*60+dtm.Minute<=iddt&&tuihi>=0) {
 							if(min>tuihi) {
 								dtm = dtm.AddMinutes(tuihi);
 								min -= tuihi;
@@ -1468,6 +1469,11 @@ namespace TodoAndNotTodo
 					listView1.Items[listView1.Items.Count-1].ForeColor = Color.Red;
 				}
 			}
+			// Each Checked above counted only the rows added so far: count once more over all of them.
+			if(listView1.Items.Count>0) {
+				percent = "";
+				setP(false);
+			}
 		}
 
 		private void listView1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -1575,7 +1581,12 @@ namespace TodoAndNotTodo
 			string appPath = Util.GetAppPath("TodoAndNotTodoHelp");
 			string htmlPath = Path.Combine(appPath,"help.html");
 
-			Process.Start(htmlPath);
+			// Mono cannot start an .html itself: the desktop's opener hands it to the browser.
+			if(Environment.OSVersion.Platform==PlatformID.Unix) {
+				Process.Start("xdg-open","\""+htmlPath+"\"");
+			} else {
+				Process.Start(htmlPath);
+			}
 		}
 
 		private void listViewTodo_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -2005,6 +2016,7 @@ namespace TodoAndNotTodo
 		{
 			if(e.Button==MouseButtons.Right) {//マウス右クリックだったら、
 				isclose = true;
+				notifyIcon1.Visible = false;
 				Close();
 			} else {
 				this.Visible = true;
