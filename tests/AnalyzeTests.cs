@@ -79,12 +79,18 @@ namespace Tests
             // 色選択 stores the chosen colour of an item key in graph1/graph2.
             ini.set("graph1", " k1 ");
             ini.set("graph2", " " + Green + " ");
-            var g = new FrmGraph(Get<ArrayList>(f, "aryMonth"), Get<ArrayList>(f, "aryWeek"), Get<Hashtable>(f, "hashData"),
-                Get<datadetail>(f, "ddt2"), Get<datadetail>(f, "ddtH2"), ini, Get<ArrayList>(f, "aryKey"));
+            f.Show();
+            Call(f, "BtnGraph_Click", null, EventArgs.Empty);
+            var g = (FrmGraph)f.OwnedForms.Single();
             var p = Get<PictureBox>(g, "pictureBox1");
             Assert.Equal(0, Count(p, Green));
 
+            // 項目表示 pressed twice leaves one window.
+            Call(g, "BtnSub_Click", null, EventArgs.Empty);
+            var first = Get<FrmSubGraph>(g, "fsg");
+            Call(g, "BtnSub_Click", null, EventArgs.Empty);
             var sub = Get<FrmSubGraph>(g, "fsg");
+            Assert.True(first.IsDisposed);
             var list = Get<ListView>(sub, "listView1");
             Assert.Equal(new[] { "A", "B", "C", "○率", "カウント" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.Equal(Green, list.Items[0].ForeColor.ToArgb());
@@ -94,6 +100,9 @@ namespace Tests
             Assert.Equal(" k1  ○率 ", ini.get("graph"));
             Assert.True(Count(p, Green) > 0);
             Assert.True(Count(p, Color.Red.ToArgb()) > 0);
+            // k1 is ○ on one of the two October days: the oldest month's point is half way up.
+            int half = (p.Height - 40) / 2 + 20;
+            Assert.Contains(Enumerable.Range(half - 1, 3), y => ((Bitmap)p.Image).GetPixel(22, y).ToArgb() == Green);
 
             var month = (Bitmap)p.Image;
             Get<ComboBox>(g, "comboBox1").Text = "週";
@@ -101,11 +110,14 @@ namespace Tests
             Assert.NotSame(month, p.Image);
             Assert.True(Count(p, Green) > 0);
 
-            Call(g, "FrmGraph_FormClosing", g, new FormClosingEventArgs(CloseReason.UserClosing, false));
-            Call(f, "FrmMain_FormClosing", f, new FormClosingEventArgs(CloseReason.UserClosing, false));
+            // Closing the start form closes グラフ and 項目表示 first, which keep their places.
+            sub.Width = 300;
+            f.Close();
+            Assert.True(g.IsDisposed && sub.IsDisposed);
             var again = new IniSettings();
             Assert.Equal(" k1  ○率 ", again.get("graph"));
             Assert.Equal(g.Width, again.getInt("form2X", 0));
+            Assert.Equal(300, again.getInt("form3X", 0));
         }
 
         static FrmPlan Plan(FrmMain f)

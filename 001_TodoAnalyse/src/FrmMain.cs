@@ -167,8 +167,7 @@ namespace TodoAnalyse
         private void BtnGraph_Click(object sender, EventArgs e)
         {
             FrmGraph frm = new FrmGraph(this.aryMonth, this.aryWeek, this.hashData, this.ddt2, this.ddtH2, this.ini, this.aryKey);
-            frm.ShowDialog();
-            frm.Dispose();
+            frm.Show(this);
         }
 
         private void BtnPlan_Click(object sender, EventArgs e)
@@ -181,6 +180,11 @@ namespace TodoAnalyse
 
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // グラフ, and with it 項目表示, keeps its place and choices in the ini as it closes.
+            foreach (Form frm in this.OwnedForms)
+            {
+                frm.Close();
+            }
             this.ini.save();
         }
     }

@@ -322,10 +322,10 @@ namespace TodoAnalyse
                 {
                     // A detail key is counted in the bucket whose edges satisfy c1 <= key < c2, by
                     // string comparison, so keys must use the same yyyyMMdd digit form as the
-                    // edges.
-                    for (int axx = 1; axx < aryxd.Count; axx++)
+                    // edges. The oldest bucket has no lower edge.
+                    for (int axx = 0; axx < aryxd.Count; axx++)
                     {
-                        string c1 = aryxd[axx - 1].ToString();
+                        string c1 = axx == 0 ? "" : aryxd[axx - 1].ToString();
                         string c2 = aryxd[axx].ToString();
                         if (obj.CompareTo(c2) < 00 && obj.CompareTo(c1) >= 0)
                         {
