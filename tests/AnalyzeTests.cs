@@ -118,6 +118,20 @@ namespace Tests
             Assert.Equal(" k1  ○率 ", again.get("graph"));
             Assert.Equal(g.Width, again.getInt("form2X", 0));
             Assert.Equal(300, again.getInt("form3X", 0));
+
+            // Two years of weeks, more than the 100 points drawn, all ×: ○率, chosen, lies on the bottom edge.
+            Put("History/todo2_.txt", "");
+            Put("data/todo2_.txt", Rec("", "20241103", "1k1") + Rec("", "20261101", "1k1"));
+            f = new FrmMain();
+            f.Show();
+            Get<IniSettings>(f, "ini").set("graph_select", "○率");
+            Call(f, "BtnGraph_Click", null, EventArgs.Empty);
+            g = (FrmGraph)f.OwnedForms.Single();
+            p = Get<PictureBox>(g, "pictureBox1");
+            Get<ComboBox>(g, "comboBox1").Text = "週";
+            g.show_Img(false);
+            Assert.Equal(Color.Red.ToArgb(), ((Bitmap)p.Image).GetPixel(p.Width / 2, p.Height - 21).ToArgb());
+            f.Close();
         }
 
         static FrmPlan Plan(FrmMain f)

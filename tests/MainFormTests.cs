@@ -52,7 +52,8 @@ namespace Tests
         public void Start_ShowsTasks_ImportsDroppedFiles_AddsTodaysScheduleOncePerDay()
         {
             var days = "0000000".ToCharArray();
-            days[(int)DateTime.Now.DayOfWeek] = '1';
+            // The day starts at 03:00, as the check records' days do.
+            days[(int)DateTime.Now.AddHours(-3).DayOfWeek] = '1';
             Put("data/todo.txt", Rec("", "既存", "", "White", "30", "", "10"));
             Put("data/schedule.txt", Rec("", "s1", "1" + new string(days), "定例", "2", "45"));
             Put("imp/a.txt", "取り込み\r\n一行目");
@@ -201,6 +202,8 @@ namespace Tests
             var lv = Get<ListView>(f, "listViewTodo");
             var ddt1 = Get<datadetail>(f, "ddt1");
             var ddtT = Get<datadetail>(f, "ddtT");
+            // Enter on the list with no row selected opens nothing.
+            Call(f, "listViewTodo_KeyPress", lv, new KeyPressEventArgs('\r'));
             Select(f, "A");
             Assert.Equal("m", Get<TextBox>(f, "todotext").Text);
             var d = new Detail(ref lv, ref ddt1, ref ddtT, true);

@@ -55,9 +55,10 @@ namespace Tests
         [Fact]
         public void Ini_SavesOnlyChanges_FirstKeyWins_GetIntFallsBack()
         {
-            Put("TodoAndNotTodo.ini", "a=1\r\na=2\r\nn=x\r\n");
+            Put("TodoAndNotTodo.ini", "a=1\r\na=2\r\nn=x\r\nf=p=q\r\n");
             var ini = new ini();
             Assert.Equal("1", ini.get("a"));
+            Assert.Equal("p=q", ini.get("f"));
             Assert.Equal(7, ini.getInt("n", 7));
             Assert.Equal(7, ini.getInt("missing", 7));
             ini.set("a", "1");
@@ -68,6 +69,7 @@ namespace Tests
             ini.save();
             Assert.Equal(5, new ini().getInt("b", 0));
             Assert.Equal("1", new ini().get("a"));
+            Assert.Equal("p=q", new ini().get("f"));
         }
 
         [Fact]

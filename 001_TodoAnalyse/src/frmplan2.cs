@@ -437,6 +437,7 @@ namespace TodoAnalyse
             {
                 String check = txtKey.Text;
                 this.ddt_3.delete(check);
+                this.txtKey.Text = "";
                 this.isUpdate = false;
                 this.sort();
             }
@@ -586,12 +587,12 @@ namespace TodoAnalyse
             int firstnum = 0;
             int num = -1;
             // Finds the longest run of digits at the end of the title. The loop stops at the first
-            // suffix that fails to parse as a number.
+            // suffix that is not digits alone, so a space or sign before them stays in the title.
             for (int i = 0; i < str.Length; i++)
             {
                 try
                 {
-                    num = int.Parse(str.Substring(str.Length - i - 1));
+                    num = int.Parse(str.Substring(str.Length - i - 1), System.Globalization.NumberStyles.None);
                     firstnum = str.Length - i - 1;
                 }
                 catch

@@ -145,7 +145,12 @@ namespace TodoAnalyse
         private void show(ArrayList arymonth,string FORMATSTR)
         {
             // イメージオブジェクトの生成。
+            Image oldImage = this.pictureBox1.Image;
             this.pictureBox1.Image = new Bitmap(this.pictureBox1.Width, this.pictureBox1.Height);
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
             // 描画先とするImageオブジェクトからGraphicsオブジェクトを作成する
             Graphics g = Graphics.FromImage(this.pictureBox1.Image);
 
@@ -271,8 +276,12 @@ namespace TodoAnalyse
             // 最終日
             DateTime dt1 = DateTime.Now.AddDays(1);
             // The last bucket edge is tomorrow, so detail keys dated up to and including today
-            // fall into the newest bucket.
-            aryxd.Add(dt1.ToString("yyyyMMdd"));
+            // fall into the newest bucket. When the loop stopped at 100 points, the edge after
+            // the last point is already there and newer keys fall into no bucket.
+            if (aryxd.Count < ary2.Count)
+            {
+                aryxd.Add(dt1.ToString("yyyyMMdd"));
+            }
 
             // 詳細値の取得
             string detailStr = this.ini.get("graph");
@@ -426,12 +435,12 @@ namespace TodoAnalyse
                 // 前の週　以前の週
                 double yp = (tmpd1[0] / max) * bufsize;
                 double yn = (tmpd2[0] / max) * bufsize;
-                // y runs top-down, so the largest value sits at the top; a maxRate or maxCount of
-                // 0 divides by zero, which gives NaN for these lines.
-                double dp = (maxRate - tmpd1[1]) / maxRate * bufsizeH;
-                double dn = (maxRate - tmpd2[1]) / maxRate * bufsizeH;
-                double dp2 = (maxCount - tmpd1[2]) / maxCount * bufsizeH;
-                double dn2 = (maxCount - tmpd2[2]) / maxCount * bufsizeH;
+                // y runs top-down, so the largest value sits at the top; when every value is 0
+                // (a maxRate or maxCount of 0) the line lies on the bottom edge.
+                double dp = maxRate == 0 ? bufsizeH : (maxRate - tmpd1[1]) / maxRate * bufsizeH;
+                double dn = maxRate == 0 ? bufsizeH : (maxRate - tmpd2[1]) / maxRate * bufsizeH;
+                double dp2 = maxCount == 0 ? bufsizeH : (maxCount - tmpd1[2]) / maxCount * bufsizeH;
+                double dn2 = maxCount == 0 ? bufsizeH : (maxCount - tmpd2[2]) / maxCount * bufsizeH;
 
                 if (detailStr.Contains(" ○率 "))
                 {
@@ -487,6 +496,7 @@ namespace TodoAnalyse
             }
             g.DrawString(System.DateTime.Now.ToString("yyyy/MM/dd"), redFont, redBrush, this.pictureBox1.Width - 68, this.pictureBox1.Height - 20);
             g.DrawString(edate, redFont, redBrush, 0, this.pictureBox1.Height - 20);
+            g.Dispose();
         }
 
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
@@ -711,6 +721,11 @@ namespace TodoAnalyse
                         ww[j] = str2;
                         Rows[i] = ww;
                     }
+                    // Field 0 is the key as well.
+                    if (j == 0)
+                    {
+                        Keys[i] = str2;
+                    }
                     break;
                 }
             }
@@ -737,6 +752,10 @@ namespace TodoAnalyse
                     }
                     ww[j] = str;
                     Rows[i] = ww;
+                }
+                if (j == 0)
+                {
+                    Keys[i] = str;
                 }
             }
         }
@@ -886,11 +905,10 @@ namespace TodoAnalyse
                     for (int i = 0; i < s1.Length; i++)
                     {
                         string[] ss2 = { "=" };
-                        // Only the first "=" separates key from value, but a value holding "=" is
-                        // cut at the second one, since only s2[1] is ever read; a line without "="
-                        // yields a one-element array, and get then throws on it.
-                        string[] s2 = s1[i].Split(ss2, StringSplitOptions.None);
-                        if (s2[0].Length > 0)
+                        // Only the first "=" separates key from value, so a value may hold "=";
+                        // a line without "=" is skipped.
+                        string[] s2 = s1[i].Split(ss2, 2, StringSplitOptions.None);
+                        if (s2[0].Length > 0 && s2.Length > 1)
                         {
                             // For duplicate keys, the first occurrence is kept.
                             if (keys.IndexOf(s2[0]) < 0)

@@ -150,12 +150,12 @@ namespace TodoAndNotTodo
 			lblENDstr = clsini.get("lblEND");
 			bool issave = false;
 			// Runs once per shifted day. Each schedule row whose field 1 starts with "1" and has
-			// "1" at the position for today (DayOfWeek + 1, so Sunday is 1) is copied into ddt1 as
-			// a White task.
+			// "1" at the position for the shifted day (DayOfWeek + 1, so Sunday is 1) is copied
+			// into ddt1 as a White task.
 			if(dtm!=date) {
 				for(int i=0;i<ddtS.ary0.Count;i++) {
 					string[] str_3 = (string[])ddtS.ary1[i];
-					int youbi = int.Parse(DateTime.Now.DayOfWeek.ToString("d"))+1;
+					int youbi = int.Parse(DateTime.Now.AddHours(-3).DayOfWeek.ToString("d"))+1;
 					if(str_3[1].Substring(0,1)=="1") {
 						if(str_3[1].Substring(youbi,1)=="1") {
 							string[] str1 = {str_3[2],str_3[3],"White",str_3[4]};
@@ -1062,18 +1062,20 @@ namespace TodoAndNotTodo
 
 		private void listViewTodo_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(e.KeyChar=='\r') {
+			if(e.KeyChar=='\r' && listViewTodo.SelectedItems.Count>0) {
 				Detail detailDialog = new Detail(ref listViewTodo,ref ddt1,ref ddtT,true);
 				detailDialog.ShowDialog();
 				detailDialog.Dispose();
 				sort();
 
 				listViewTodo.Select();
-				// wich is the index selected before the dialog. It is assumed to still be in range
-				// after the list is rebuilt.
-				listViewTodo.Items[wich].Selected = true;
-				listViewTodo.Items[wich].Focused = true;
-				listViewTodo.Items[wich].EnsureVisible();
+				// wich is the index selected before the dialog; the rebuilt list may have fewer rows
+				// when the edited task no longer passes the filter.
+				if(wich<listViewTodo.Items.Count) {
+					listViewTodo.Items[wich].Selected = true;
+					listViewTodo.Items[wich].Focused = true;
+					listViewTodo.Items[wich].EnsureVisible();
+				}
 				e.Handled = true;
 			}
 			if(e.KeyChar==27) {//esc
@@ -1108,9 +1110,11 @@ namespace TodoAndNotTodo
 			sort();
 
 			listViewTodo.Select();
-			listViewTodo.Items[wich].Selected = true;
-			listViewTodo.Items[wich].Focused = true;
-			listViewTodo.Items[wich].EnsureVisible();
+			if(wich<listViewTodo.Items.Count) {
+				listViewTodo.Items[wich].Selected = true;
+				listViewTodo.Items[wich].Focused = true;
+				listViewTodo.Items[wich].EnsureVisible();
+			}
 		}
 
 		private void listView1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)

@@ -216,6 +216,11 @@ namespace TodoAndNotTodo
                         tmp2[j] = str2;
                         ary1[i] = tmp2;
                     }
+                    // Field 0 is the key as well.
+                    if (j == 0)
+                    {
+                        ary0[i] = str2;
+                    }
                     return;
                 }
             }
@@ -241,6 +246,10 @@ namespace TodoAndNotTodo
                     }
                     tmp2[j] = str;
                     ary1[i] = tmp2;
+                }
+                if (j == 0)
+                {
+                    ary0[i] = str;
                 }
             }
         }

@@ -15,8 +15,7 @@ namespace TodoAndNotTodo
         public ini()
         {
 
-            // Each element is the raw split of one line, so a value containing "=" keeps only the
-            // part before the second "=" as tmp[1].
+            // Each element is one line split at its first "=" only, so a value may contain "=".
             ary = new ArrayList();
 
             // 重複KEYを防ぐ
@@ -34,9 +33,9 @@ namespace TodoAndNotTodo
                     for (int i = 0; i < lines.Length; i++)
                     {
                         string str0 = lines[i];
-                        string[] str1 = str0.Split(new string[] { "=" }, StringSplitOptions.None);
-                        // 無効keyは省く
-                        if (str1[0].Length > 0 && keys.IndexOf(str1[0]) < 0)
+                        string[] str1 = str0.Split(new string[] { "=" }, 2, StringSplitOptions.None);
+                        // 無効keyは省く ("="のない行も)
+                        if (str1[0].Length > 0 && str1.Length > 1 && keys.IndexOf(str1[0]) < 0)
                         {
                             keys.Add(str1[0]);
                             ary.Add(str1);
@@ -57,8 +56,7 @@ namespace TodoAndNotTodo
                 for (int a = 0; a < ary.Count; a++)
                 {
                     String[] tmp = (String[])ary[a];
-                    // Assumes every stored entry has a [1]; a line read without "=" has a single
-                    // element and would throw here.
+                    // Every stored entry has a [1]: a line read without "=" is not kept.
                     str += tmp[0] + "=" + tmp[1] + "\r\n";
                 }
                 // ファイル書き込み
