@@ -154,8 +154,10 @@ namespace Tests
 
             Call(f, "lblStart_Click", null, EventArgs.Empty);
             Assert.EndsWith("★", a.SubItems[4].Text);
-            Assert.Equal(DateTime.Now.AddMinutes(60).ToString("HH:mm"), Select(f, "B").SubItems[4].Text);
-            Assert.Equal(DateTime.Now.AddMinutes(90).ToString("HH:mm"), Select(f, "B").SubItems[5].Text);
+            // A time on another day shows its date too.
+            Func<int, string> at = m => DateTime.Now.AddMinutes(m).ToString(DateTime.Now.AddMinutes(m).Date == DateTime.Today ? "HH:mm" : "MM/dd HH:mm");
+            Assert.Equal(at(60), Select(f, "B").SubItems[4].Text);
+            Assert.Equal(at(90), Select(f, "B").SubItems[5].Text);
             Select(f, "A");
             Call(f, "lblStart_Click", null, EventArgs.Empty);
             Assert.Equal("", Field(f, "A", Const.start_4));
