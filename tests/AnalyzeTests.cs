@@ -43,12 +43,12 @@ namespace Tests
             var f = Start();
             Assert.Equal(new[] { new[] { "202611", "50", "3" }, new[] { "202610", "40", "2" } }, Rows(Get<ArrayList>(f, "aryMonth")));
             Assert.Equal(new[] { new[] { "20261101", "50", "3" }, new[] { "20261025", "40", "2" } }, Rows(Get<ArrayList>(f, "aryWeek")));
-            var k1 = (Hashtable)Get<Hashtable>(f, "hashData")["k1"];
+            var k1 = (Hashtable)Get<Hashtable>(f, "itemFlags")["k1"];
             Assert.Equal(5, k1.Count);
             Assert.Equal(1, (Int32)k1["20261031"]);
             Assert.Equal(0, (Int32)k1["20261102"]);
-            Assert.Equal(new[] { "20261030", "20261031", "20261101", "20261102", "20261104" }, Get<ArrayList>(f, "hashData2").Cast<string>());
-            Assert.Equal("010", Get<Hashtable>(f, "hashData3")["20261030"]);
+            Assert.Equal(new[] { "20261030", "20261031", "20261101", "20261102", "20261104" }, Get<ArrayList>(f, "recordDays").Cast<string>());
+            Assert.Equal("010", Get<Hashtable>(f, "dayFlags")["20261030"]);
             Assert.Equal(new[] { "k1", "k2", "k3" }, Get<ArrayList>(f, "aryKey").Cast<string>());
             var ini = Get<IniSettings>(f, "ini");
             Assert.Equal("20261101", ini.get("oldestdatelocal"));
@@ -140,9 +140,9 @@ namespace Tests
             var a2 = Get<datadetail>(f, "ddt_2");
             var a3 = Get<datadetail>(f, "ddtH2");
             var a4 = Get<datadetail>(f, "ddtH_2");
-            var a5 = Get<Hashtable>(f, "hashData");
-            var a6 = Get<ArrayList>(f, "hashData2");
-            var a7 = Get<Hashtable>(f, "hashData3");
+            var a5 = Get<Hashtable>(f, "itemFlags");
+            var a6 = Get<ArrayList>(f, "recordDays");
+            var a7 = Get<Hashtable>(f, "dayFlags");
             var p = new FrmPlan(ref a1, ref a2, ref a3, ref a4, ref a5, ref a6, ref a7, Get<IniSettings>(f, "ini"));
             p.Show();
             return p;
@@ -180,7 +180,7 @@ namespace Tests
             Assert.Equal("k1", ddt3.get_from_0_to_1(key, 2));
 
             Get<CheckBox>(p, "checkBox1").Checked = true;
-            Call(p, "button2_Click", null, EventArgs.Empty);
+            Call(p, "BtnPlnUpd_Click", null, EventArgs.Empty);
             Assert.Equal("0", ddt3.get_from_0_to_1(key, 3));
             Assert.Equal("66.7", ddt3.get_from_0_to_1(key, 8));
             Assert.Equal("チェック後", Get<TextBox>(p, "txtSts").Text);

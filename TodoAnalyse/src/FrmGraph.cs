@@ -10,8 +10,8 @@ namespace TodoAnalyse
     public class FrmGraph : Form
     {
         //グラフ用集計
-        ArrayList arymonth2 = new ArrayList();
-        ArrayList ary_week = new ArrayList();
+        ArrayList aryMonth = new ArrayList();
+        ArrayList aryWeek = new ArrayList();
 
         ArrayList ary_Detail_Key = new ArrayList();
         private IContainer components;
@@ -19,25 +19,25 @@ namespace TodoAnalyse
         private ComboBox comboBox1;
         private Button button1;
         private Button BtnSub;
-        private Hashtable hashData_detail;
+        private Hashtable itemFlags;
         string cmbtxt = "月";
         private datadetail ddt2 = null;
         private datadetail ddtH2 = null;
 
         Hashtable htcolor = new Hashtable();
-        public FrmGraph(ArrayList a, ArrayList b,Hashtable ht,datadetail d1,datadetail d2,IniSettings ii,ArrayList aryKey)
+        public FrmGraph(ArrayList aryMonth, ArrayList aryWeek,Hashtable itemFlags,datadetail ddt2,datadetail ddtH2,IniSettings ini,ArrayList aryKey)
         {
             InitializeComponent();
             this.ary_Detail_Key = aryKey;
-            this.hashData_detail = ht;
-            this.ddt2 = d1;
-            this.ddtH2  = d2;
-            this.ini = ii;
+            this.itemFlags = itemFlags;
+            this.ddt2 = ddt2;
+            this.ddtH2  = ddtH2;
+            this.ini = ini;
             // 月データ
-            this.arymonth2 = a;
+            this.aryMonth = aryMonth;
             // 週データ
-            this.ary_week = b;
-            show(arymonth2, "yyyyMM");
+            this.aryWeek = aryWeek;
+            show(aryMonth, "yyyyMM");
 
             fsg = new FrmSubGraph(this, ddt2, ddtH2, this.ini, ary_Detail_Key);
 
@@ -134,11 +134,11 @@ namespace TodoAnalyse
                 cmbtxt = comboBox1.Text;
                 if (cmbtxt.Equals("月"))
                 {
-                    show(arymonth2, "yyyyMM");
+                    show(aryMonth, "yyyyMM");
                 }
                 else
                 {
-                    show(ary_week, "yyyyMMdd");
+                    show(aryWeek, "yyyyMMdd");
                 }
             }
         }
@@ -154,19 +154,19 @@ namespace TodoAnalyse
             // 描画先とするImageオブジェクトからGraphicsオブジェクトを作成する
             Graphics g = Graphics.FromImage(this.pictureBox1.Image);
 
-            System.Drawing.Font redFont = new System.Drawing.Font("ＭＳ Ｐ ゴシック", 10);
+            System.Drawing.Font labelFont = new System.Drawing.Font("ＭＳ Ｐ ゴシック", 10);
             System.Drawing.Pen darkPen = new System.Drawing.Pen(System.Drawing.Color.Black);
-            System.Drawing.Pen redPen = null;
-            System.Drawing.Pen redwPen = null;
+            System.Drawing.Pen countPen = null;
+            System.Drawing.Pen ratePen = null;
             ArrayList aryd = new ArrayList();
             ArrayList aryxd = new ArrayList();
-            System.Drawing.SolidBrush redBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
-            System.Drawing.SolidBrush redBrush2 = null;
-            System.Drawing.SolidBrush redBrush3 = null;
+            System.Drawing.SolidBrush blackBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+            System.Drawing.SolidBrush rateBrush = null;
+            System.Drawing.SolidBrush countBrush = null;
             double max = 0;
             double maxRate = 0;
             double maxCount = 0;
-            Pen[] penData_mem = new Pen[32];
+            Pen[] itemPens = new Pen[32];
 
             
             int imonth = 0;
@@ -174,14 +174,13 @@ namespace TodoAnalyse
             // (first element); an empty list throws here, before anything is drawn.
             string[] wsd = (string[])arymonth[arymonth.Count-1];
             string[] wed = (string[])arymonth[0];
-            string s2 = wsd[0];
-            int iwork = Int32.Parse(s2);
+            int iwork = Int32.Parse(wsd[0]);
             int end = Int32.Parse(wed[0]);
             int leftw = 20;
             string sdate = "";
             string edate="";
             ArrayList ary2 = new ArrayList();
-            ArrayList axlabal = new ArrayList();
+            ArrayList axlabel = new ArrayList();
             // At most 100 periods are plotted; if iwork never reaches end, the loop stops after
             // 100 points.
             for (int j = 0; j < 100; j++)
@@ -248,10 +247,8 @@ namespace TodoAnalyse
                 }
                 if (FORMATSTR.Equals("yyyyMMdd"))
                 {
-                    string staringDate = iwork.ToString();
-                    DateTime dt2 = DateTime.ParseExact(staringDate, FORMATSTR, null);
-                    string str_dt2 = dt2.ToString("yyyy/M");
-                    aryd.Add(str_dt2);
+                    DateTime dt2 = DateTime.ParseExact(iwork.ToString(), FORMATSTR, null);
+                    aryd.Add(dt2.ToString("yyyy/M"));
                     dt2 = dt2.AddDays(7);
                     iwork = Int32.Parse(dt2.ToString(FORMATSTR));
                     aryxd.Add(iwork.ToString());
@@ -271,7 +268,7 @@ namespace TodoAnalyse
                     // the first day of each month.
                     aryxd.Add(iwork.ToString() + "01");
                 }
-                axlabal.Add(max-1);
+                axlabel.Add(max-1);
             }
             // 最終日
             DateTime dt1 = DateTime.Now.AddDays(1);
@@ -303,29 +300,29 @@ namespace TodoAnalyse
             }
             string[] temps4 = detailStr.Split(" ".ToCharArray());
             //　次から色です・・・・
-            int bufsize___ = 3;
+            int nextSlot = 3;
             foreach (string key in temps4)
             {
                 if (key == null || key.Length == 0 || key.Equals("カウント") || key.Equals("○率"))
                 {
                     continue;
                 }
-                Hashtable htt = (Hashtable)hashData_detail[key];
+                Hashtable htt = (Hashtable)itemFlags[key];
                 //color Brush Color
                 if (detailStr1.Contains(" " + key + " "))
                 {
                     if (detailStr_select.Trim().Equals(key))
                     {
-                        penData_mem[bufsize___] = new Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor[key].ToString())), 3);
+                        itemPens[nextSlot] = new Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor[key].ToString())), 3);
                     }
                     else
                     {
-                        penData_mem[bufsize___] = new Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor[key].ToString())));
+                        itemPens[nextSlot] = new Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor[key].ToString())));
                     }
                 }
                 else
                 {
-                    penData_mem[bufsize___] = new Pen(System.Drawing.Color.Black);
+                    itemPens[nextSlot] = new Pen(System.Drawing.Color.Black);
                 }
                 foreach (string obj in htt.Keys)
                 {
@@ -336,7 +333,7 @@ namespace TodoAnalyse
                     {
                         string c1 = axx == 0 ? "" : aryxd[axx - 1].ToString();
                         string c2 = aryxd[axx].ToString();
-                        if (obj.CompareTo(c2) < 00 && obj.CompareTo(c1) >= 0)
+                        if (obj.CompareTo(c2) < 0 && obj.CompareTo(c1) >= 0)
                         {
                             double[] bary = (double[])ary2[axx];
                             // Each value packs two counts: every matching entry adds 1000 and an
@@ -345,34 +342,34 @@ namespace TodoAnalyse
                             if (htt[obj].ToString().Equals("0"))
                             {
                                 //カウント
-                                bary[bufsize___]++;
+                                bary[nextSlot]++;
                             }
                             // A bucket with 1000 or more matches would carry into the thousands
                             // digit and break the unpacking below.
-                            bary[bufsize___] += 1000;
+                            bary[nextSlot] += 1000;
                             ary2[axx] = bary;
                         }
                     }
                 }
-                bufsize___++;
+                nextSlot++;
             }
             // 幅、高さ設定
-            int bufsize = (this.pictureBox1.Width - leftw);
-            int bufsizeH = (this.pictureBox1.Height - leftw - leftw);
+            int plotWidth = (this.pictureBox1.Width - leftw);
+            int plotHeight = (this.pictureBox1.Height - leftw - leftw);
             // max is now the index of the last point, which serves as the x-scale divisor; a
             // single point makes it 0, and the x positions become NaN or infinite.
             max = max - 1;
             double dfbox = 0;
             string fdfbox = "";
-            for (int j = 0; j < axlabal.Count; j++)
+            for (int j = 0; j < axlabel.Count; j++)
             {
-                double dd = (double)axlabal[j] / max* bufsize;
+                double dd = (double)axlabel[j] / max* plotWidth;
                 // A label is drawn only away from both edges, at least 60 px after the previous
                 // label, and only if its text has not been drawn yet, because weekly points share
                 // a "yyyy/M" label.
-                if (dd > 65 && dd < (bufsize - 120) && (dd + leftw - dfbox > 60 && (fdfbox.Contains(aryd[j].ToString()) == false)))
+                if (dd > 65 && dd < (plotWidth - 120) && (dd + leftw - dfbox > 60 && (fdfbox.Contains(aryd[j].ToString()) == false)))
                 {
-                    g.DrawString(aryd[j].ToString(), redFont, redBrush, (int)dd + leftw, this.pictureBox1.Height - 20);
+                    g.DrawString(aryd[j].ToString(), labelFont, blackBrush, (int)dd + leftw, this.pictureBox1.Height - 20);
                     dfbox = dd + leftw;
                     fdfbox = fdfbox + " " + aryd[j].ToString();
                 }
@@ -384,22 +381,22 @@ namespace TodoAnalyse
                 // into htcolor.
                 try
                 {
-                    redBrush2 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
+                    rateBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
                     if (detailStr_select.Trim().Equals("○率"))
                     {
-                        redwPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())), 3);
+                        ratePen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())), 3);
                     }
                     else
                     {
-                        redwPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
+                        ratePen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
                     }
                 }
                 catch
                 {
                     // The fallback pen is always 1 px, even when ○率 is the selected item.
                     htcolor["○率"] = System.Drawing.Color.Red.ToArgb();
-                    redBrush2 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
-                    redwPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
+                    rateBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
+                    ratePen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["○率"].ToString())));
                 }
             }
             //カウント表示処理　　
@@ -407,21 +404,21 @@ namespace TodoAnalyse
             {
                 try
                 {
-                    redBrush3 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
+                    countBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
                     if (detailStr_select.Trim().Equals("カウント"))
                     {
-                        redPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())), 3);
+                        countPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())), 3);
                     }
                     else
                     {
-                        redPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
+                        countPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
                     }
                 }
                 catch
                 {
                     htcolor["カウント"] = System.Drawing.Color.Blue.ToArgb();
-                    redBrush3 = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
-                    redPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
+                    countBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
+                    countPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(int.Parse(htcolor["カウント"].ToString())));
                 }
             }
 
@@ -433,24 +430,24 @@ namespace TodoAnalyse
 
 
                 // 前の週　以前の週
-                double yp = (tmpd1[0] / max) * bufsize;
-                double yn = (tmpd2[0] / max) * bufsize;
+                double yp = (tmpd1[0] / max) * plotWidth;
+                double yn = (tmpd2[0] / max) * plotWidth;
                 // y runs top-down, so the largest value sits at the top; when every value is 0
                 // (a maxRate or maxCount of 0) the line lies on the bottom edge.
-                double dp = maxRate == 0 ? bufsizeH : (maxRate - tmpd1[1]) / maxRate * bufsizeH;
-                double dn = maxRate == 0 ? bufsizeH : (maxRate - tmpd2[1]) / maxRate * bufsizeH;
-                double dp2 = maxCount == 0 ? bufsizeH : (maxCount - tmpd1[2]) / maxCount * bufsizeH;
-                double dn2 = maxCount == 0 ? bufsizeH : (maxCount - tmpd2[2]) / maxCount * bufsizeH;
+                double dp = maxRate == 0 ? plotHeight : (maxRate - tmpd1[1]) / maxRate * plotHeight;
+                double dn = maxRate == 0 ? plotHeight : (maxRate - tmpd2[1]) / maxRate * plotHeight;
+                double dp2 = maxCount == 0 ? plotHeight : (maxCount - tmpd1[2]) / maxCount * plotHeight;
+                double dn2 = maxCount == 0 ? plotHeight : (maxCount - tmpd2[2]) / maxCount * plotHeight;
 
                 if (detailStr.Contains(" ○率 "))
                 {
-                    g.DrawLine(redwPen, (int)yp + leftw, (int)dp + leftw, (int)yn + leftw, (int)dn + leftw);
+                    g.DrawLine(ratePen, (int)yp + leftw, (int)dp + leftw, (int)yn + leftw, (int)dn + leftw);
                 }
                 if (detailStr.Contains(" カウント "))
                 {
-                    g.DrawLine(redPen, (int)yp + leftw + 1, (int)dp2 + leftw, (int)yn + leftw + 1, (int)dn2 + leftw);
+                    g.DrawLine(countPen, (int)yp + leftw + 1, (int)dp2 + leftw, (int)yn + leftw + 1, (int)dn2 + leftw);
                 }
-                for (int dch = 3; dch < bufsize___; dch++)
+                for (int dch = 3; dch < nextSlot; dch++)
                 {
                     // 詳細用
                     double dJ1Point = 0;
@@ -465,22 +462,22 @@ namespace TodoAnalyse
                     d3=((int)tmpd1[dch] / 1000);
                     d4=tmpd1[dch] % 1000;
                     if(d3>0 && d4>0 ){
-                        dJ1Point = (( d3 - d4) / d3) * bufsizeH;
+                        dJ1Point = (( d3 - d4) / d3) * plotHeight;
                     }else{
                         // With no matches, or none equal to "0", the point sits on the bottom
                         // edge.
-                        dJ1Point = bufsizeH;
+                        dJ1Point = plotHeight;
                     }
                     d5=((int)tmpd2[dch] / 1000);
                     d6=tmpd2[dch] % 1000;
                     if(d5>0 && d6>0 ){
-                        dJ2Point = ((d5- d6) / d5) * bufsizeH;
+                        dJ2Point = ((d5- d6) / d5) * plotHeight;
                     }else{
-                        dJ2Point = bufsizeH;
+                        dJ2Point = plotHeight;
                     }
                     // Each detail line is shifted right by its slot index so that lines with equal
                     // values do not fully overlap.
-                    g.DrawLine(penData_mem[dch], (int)yp + leftw+dch-1, (int)dJ1Point + leftw, (int)yn + leftw+dch-1, (int)dJ2Point + leftw);
+                    g.DrawLine(itemPens[dch], (int)yp + leftw+dch-1, (int)dJ1Point + leftw, (int)yn + leftw+dch-1, (int)dJ2Point + leftw);
                 }
             }
             // グラフ枠線作成
@@ -488,14 +485,14 @@ namespace TodoAnalyse
             g.DrawLine(darkPen, leftw, this.pictureBox1.Height - leftw, this.pictureBox1.Width, this.pictureBox1.Height - leftw);
             if (detailStr.Contains(" ○率 "))
             {
-                g.DrawString(maxRate.ToString() + "%", redFont, redBrush2, 0, 0);
+                g.DrawString(maxRate.ToString() + "%", labelFont, rateBrush, 0, 0);
             }
             if (detailStr.Contains(" カウント "))
             {
-                g.DrawString(maxCount.ToString(), redFont, redBrush3, 0, 15);
+                g.DrawString(maxCount.ToString(), labelFont, countBrush, 0, 15);
             }
-            g.DrawString(System.DateTime.Now.ToString("yyyy/MM/dd"), redFont, redBrush, this.pictureBox1.Width - 68, this.pictureBox1.Height - 20);
-            g.DrawString(edate, redFont, redBrush, 0, this.pictureBox1.Height - 20);
+            g.DrawString(System.DateTime.Now.ToString("yyyy/MM/dd"), labelFont, blackBrush, this.pictureBox1.Width - 68, this.pictureBox1.Height - 20);
+            g.DrawString(edate, labelFont, blackBrush, 0, this.pictureBox1.Height - 20);
             g.Dispose();
         }
 

@@ -18,11 +18,11 @@ namespace TodoAnalyse
         private datadetail ddtH2;
         private datadetail ddtH_2;
         // 項目KEY → (yyyyMMdd → フラグ 0:○ 1:×)
-        private Hashtable hashData = new Hashtable();
+        private Hashtable itemFlags = new Hashtable();
         // 記録のある日 yyyyMMdd
-        private ArrayList hashData2 = new ArrayList();
+        private ArrayList recordDays = new ArrayList();
         // yyyyMMdd → その日のフラグを並べた文字列
-        private Hashtable hashData3 = new Hashtable();
+        private Hashtable dayFlags = new Hashtable();
         // 月・週ごとの {期間KEY, ○率, 記録した日数}、新しい順
         private ArrayList aryMonth;
         private ArrayList aryWeek;
@@ -109,20 +109,20 @@ namespace TodoAnalyse
             {
                 string key = row[k].Substring(1);
                 flags += row[k].Substring(0, 1);
-                Hashtable ht = (Hashtable)this.hashData[key];
+                Hashtable ht = (Hashtable)this.itemFlags[key];
                 if (ht == null)
                 {
                     ht = new Hashtable();
-                    this.hashData[key] = ht;
+                    this.itemFlags[key] = ht;
                     this.aryKey.Add(key);
                 }
                 ht[day] = Int32.Parse(row[k].Substring(0, 1));
             }
-            if (!this.hashData2.Contains(day))
+            if (!this.recordDays.Contains(day))
             {
-                this.hashData2.Add(day);
+                this.recordDays.Add(day);
             }
-            this.hashData3[day] = flags;
+            this.dayFlags[day] = flags;
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace TodoAnalyse
         private ArrayList total(bool isweek)
         {
             Hashtable ht = new Hashtable();
-            foreach (string day in this.hashData2)
+            foreach (string day in this.recordDays)
             {
                 string key = day.Substring(0, 6);
                 if (isweek)
@@ -140,7 +140,7 @@ namespace TodoAnalyse
                     DateTime dt = DateTime.ParseExact(day, "yyyyMMdd", null);
                     key = dt.AddDays(-(int)dt.DayOfWeek).ToString("yyyyMMdd");
                 }
-                int[] ans = Util.getint(this.hashData3[day].ToString(), '0');
+                int[] ans = Util.getint(this.dayFlags[day].ToString(), '0');
                 int[] sum = (int[])ht[key];
                 if (sum == null)
                 {
@@ -166,14 +166,14 @@ namespace TodoAnalyse
 
         private void BtnGraph_Click(object sender, EventArgs e)
         {
-            FrmGraph frm = new FrmGraph(this.aryMonth, this.aryWeek, this.hashData, this.ddt2, this.ddtH2, this.ini, this.aryKey);
+            FrmGraph frm = new FrmGraph(this.aryMonth, this.aryWeek, this.itemFlags, this.ddt2, this.ddtH2, this.ini, this.aryKey);
             frm.Show(this);
         }
 
         private void BtnPlan_Click(object sender, EventArgs e)
         {
             FrmPlan frm = new FrmPlan(ref this.ddt2, ref this.ddt_2, ref this.ddtH2, ref this.ddtH_2,
-                ref this.hashData, ref this.hashData2, ref this.hashData3, this.ini);
+                ref this.itemFlags, ref this.recordDays, ref this.dayFlags, this.ini);
             frm.ShowDialog();
             frm.Dispose();
         }

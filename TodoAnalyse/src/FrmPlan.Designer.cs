@@ -186,7 +186,7 @@ namespace TodoAnalyse
             this.txtCheckValue.Name = "txtCheckValue";
             this.txtCheckValue.Size = new System.Drawing.Size(62, 19);
             this.txtCheckValue.TabIndex = 7;
-            this.txtCheckValue.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+            this.txtCheckValue.TextChanged += new System.EventHandler(this.txtCheckValue_TextChanged);
             // 
             // txtResult
             // 
@@ -216,7 +216,7 @@ namespace TodoAnalyse
             this.BtnPlnUpd.TabIndex = 10;
             this.BtnPlnUpd.Text = "更新";
             this.BtnPlnUpd.UseVisualStyleBackColor = true;
-            this.BtnPlnUpd.Click += new System.EventHandler(this.button2_Click);
+            this.BtnPlnUpd.Click += new System.EventHandler(this.BtnPlnUpd_Click);
             // 
             // button3
             // 

@@ -11,27 +11,27 @@ namespace TodoAnalyse
         /// <summary>
         /// フォームコンストラクタ
         /// </summary>
-        /// <param name="a1">項目</param>
-        /// <param name="a2">対象</param>
-        /// <param name="a3">連続</param>
-        /// <param name="a4">件数</param>
-        /// <param name="a5">Hashtable日毎ごとのHashtable</param>
-        /// <param name="a6">ArrayList日付</param>
-        /// <param name="a7">Hashtable日付_＋_全件_＋_○</param>
-        /// <param name="ii">ini</param>
-        public FrmPlan(ref datadetail a1, ref datadetail a2, ref datadetail a3, ref datadetail a4,
-            ref Hashtable a5, ref ArrayList a6, ref Hashtable a7, IniSettings ii)
+        /// <param name="ddt2">項目</param>
+        /// <param name="ddt_2">対象</param>
+        /// <param name="ddtH2">削除した項目</param>
+        /// <param name="ddtH_2">31日を過ぎて移した記録</param>
+        /// <param name="itemFlags">Hashtable日毎ごとのHashtable</param>
+        /// <param name="recordDays">ArrayList日付</param>
+        /// <param name="dayFlags">Hashtable日付_＋_全件_＋_○</param>
+        /// <param name="ini">ini</param>
+        public FrmPlan(ref datadetail ddt2, ref datadetail ddt_2, ref datadetail ddtH2, ref datadetail ddtH_2,
+            ref Hashtable itemFlags, ref ArrayList recordDays, ref Hashtable dayFlags, IniSettings ini)
         {
-            this.ini = ii;
+            this.ini = ini;
             // 項目、対象を退避
-            this.pdt2 = a1;
-            this.pdt_2 = a2;
-            this.pdtH2 = a3;
-            this.pdtH_2 = a4;
+            this.pdt2 = ddt2;
+            this.pdt_2 = ddt_2;
+            this.pdtH2 = ddtH2;
+            this.pdtH_2 = ddtH_2;
             // 履歴、日付、結果を退避
-            this.hashData = a5;
-            this.hashData2 = a6;
-            this.hashData3 = a7;
+            this.itemFlags = itemFlags;
+            this.recordDays = recordDays;
+            this.dayFlags = dayFlags;
             // 初期化
             this.InitializeComponent();
             this.ddt_3 = new datadetail(Util.GetDataPath("plan.txt"));
@@ -52,7 +52,7 @@ namespace TodoAnalyse
         private string strnum = "0";
         private bool notkousin = true;
         // ソート順
-        private bool listboo = true;
+        private bool sortDescending = true;
 
         private void dateTimePicker1_ValueChanged(object sender, EventArgs e)
         {
@@ -73,9 +73,8 @@ namespace TodoAnalyse
         {
             string strdate;
             string[] cdata;
-            DateTime dd = System.DateTime.Now;
             // SYSDATE
-            strdate = dd.ToString("yyyyMMddHHmmss");
+            strdate = System.DateTime.Now.ToString("yyyyMMddHHmmss");
             if (IsUpdate == true)
             {
                 strdate = txtKey.Text;
@@ -197,7 +196,7 @@ namespace TodoAnalyse
             this.button1.Enabled = false;
             // After each rebuild the list is sorted again on the start-date column, in the current
             // direction.
-            this.listView1.ListViewItemSorter = new ListViewItemComparer(4, this.listboo);
+            this.listView1.ListViewItemSorter = new ListViewItemComparer(4, this.sortDescending);
         }
 
         private string getCheck(string ret)
@@ -275,7 +274,7 @@ namespace TodoAnalyse
                     {
                         cnt1++;
                         String strdate = d2.ToString("yyyyMMdd");
-                        if (hashData2.Contains(strdate))
+                        if (recordDays.Contains(strdate))
                         {
                             cnt2++;
                         }
@@ -286,11 +285,11 @@ namespace TodoAnalyse
                     for (DateTime d2 = this.dateTimePicker1.Value; d2 <= this.dateTimePicker2.Value; d2 = d2.AddDays(1))
                     {
                         String strdate = d2.ToString("yyyyMMdd");
-                        if (hashData3.Contains(strdate))
+                        if (dayFlags.Contains(strdate))
                         {
                             // The ○ counts per day come from Util.getint. ans[0] is added to the
                             // total and ans[1] to the hits, summed over the range.
-                            int[] ans = Util.getint(hashData3[strdate].ToString(), '0');
+                            int[] ans = Util.getint(dayFlags[strdate].ToString(), '0');
                             cnt1 = cnt1 + ans[0];
                             cnt2 = cnt2 + ans[1];
                         }
@@ -299,9 +298,9 @@ namespace TodoAnalyse
                 else
                 {
                     Hashtable ht1 = null;
-                    if (hashData.Contains(data[2]))
+                    if (itemFlags.Contains(data[2]))
                     {
-                        ht1 = (Hashtable)hashData[data[2]];
+                        ht1 = (Hashtable)itemFlags[data[2]];
                     }
                     if (ht1 != null)
                     {
@@ -327,7 +326,7 @@ namespace TodoAnalyse
                 // division by zero cnt1 cannot happen here. Example: 3 of 4 days gives 75.
                 if (cnt2 > 0)
                 {
-                    double d = (double)cnt2 / (double)cnt1 * 100;
+                    double d = (double)cnt2 / cnt1 * 100;
                     // "###.#" gives "66.7" for 2 of 3, but "100" for a whole rate, because an
                     // empty fraction is dropped.
                     this.txtResult.Text = d.ToString("###.#");
@@ -403,16 +402,16 @@ namespace TodoAnalyse
         /// Locks the inputs when true and unlocks them when false. It also sets checkBox1, which
         /// raises CheckedChanged and calls back into this method.
         /// </summary>
-        private void setcheck(bool boo)
+        private void setcheck(bool locked)
         {
-            this.txtCheckValue.Enabled = !boo;
-            this.txtKey.Enabled = !boo;
-            this.txtKeyText.Enabled = !boo;
-            this.textBox4.Enabled = !boo;
-            this.cmdCheck.Enabled = !boo;
-            this.dateTimePicker1.Enabled = !boo;
-            this.dateTimePicker2.Enabled = !boo;
-            this.checkBox1.Checked = boo;
+            this.txtCheckValue.Enabled = !locked;
+            this.txtKey.Enabled = !locked;
+            this.txtKeyText.Enabled = !locked;
+            this.textBox4.Enabled = !locked;
+            this.cmdCheck.Enabled = !locked;
+            this.dateTimePicker1.Enabled = !locked;
+            this.dateTimePicker2.Enabled = !locked;
+            this.checkBox1.Checked = locked;
         }
 
         private void textBox4_TextChanged(object sender, EventArgs e)
@@ -420,7 +419,7 @@ namespace TodoAnalyse
             button1.Enabled = textBox4.Text.Trim().Length > 0;
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void BtnPlnUpd_Click(object sender, EventArgs e)
         {
             this.BtnPlnUpd.Enabled = false;
             this.update(true);
@@ -435,8 +434,7 @@ namespace TodoAnalyse
             DialogResult dr = MessageBox.Show("削除しますか", "削除", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if(dr == DialogResult.Yes)
             {
-                String check = txtKey.Text;
-                this.ddt_3.delete(check);
+                this.ddt_3.delete(txtKey.Text);
                 this.txtKey.Text = "";
                 this.isUpdate = false;
                 this.sort();
@@ -448,7 +446,7 @@ namespace TodoAnalyse
         /// value, which starts as "0". An empty field also fails int.Parse, so it is reset to the
         /// last valid value.
         /// </summary>
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void txtCheckValue_TextChanged(object sender, EventArgs e)
         {
             try
             {
@@ -465,7 +463,7 @@ namespace TodoAnalyse
         private void FrmPlan_Load(object sender, EventArgs e)
         {
             sort();
-            listView1.ListViewItemSorter = new ListViewItemComparer(4, listboo);
+            listView1.ListViewItemSorter = new ListViewItemComparer(4, sortDescending);
         }
 
         /// <summary>
@@ -525,11 +523,11 @@ namespace TodoAnalyse
         public class ListViewItemComparer : IComparer
         {
             private int _column;
-            private bool boo;
-            public ListViewItemComparer(int col, bool b)
+            private bool descending;
+            public ListViewItemComparer(int col, bool descending)
             {
                 this._column = col;
-                this.boo = b;
+                this.descending = descending;
             }
 
             /// <summary>
@@ -542,10 +540,10 @@ namespace TodoAnalyse
                 try
                 {
                     // x と y を ListViewItem に変換
-                    ListViewItem itemx = (ListViewItem)x; ;
+                    ListViewItem itemx = (ListViewItem)x;
                     ListViewItem itemy = (ListViewItem)y;
                     // x と y を比較
-                    if (boo == true)
+                    if (descending == true)
                     {
                         return -String.Compare(itemx.SubItems[_column].Text, itemy.SubItems[_column].Text);
                     }
@@ -568,8 +566,8 @@ namespace TodoAnalyse
         private void listView1_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             // 並び替えを行うアイテムを設定する
-            ((ListView)sender).ListViewItemSorter = new ListViewItemComparer(e.Column, listboo);
-            listboo = !listboo;
+            ((ListView)sender).ListViewItemSorter = new ListViewItemComparer(e.Column, sortDescending);
+            sortDescending = !sortDescending;
         }
 
         /// <summary>
@@ -620,7 +618,7 @@ namespace TodoAnalyse
             this.button1.Enabled = true;
             this.setcheck(false);
             this.BtnPlnUpd.Enabled = false;
-            this.listView1.ListViewItemSorter = new ListViewItemComparer(4, listboo);
+            this.listView1.ListViewItemSorter = new ListViewItemComparer(4, sortDescending);
         }
 
         /// <summary>
@@ -652,9 +650,9 @@ namespace TodoAnalyse
         private datadetail pdt_2;
         private datadetail pdtH2;
         private datadetail pdtH_2;
-        private Hashtable hashData;
-        private ArrayList hashData2;
-        private Hashtable hashData3;
+        private Hashtable itemFlags;
+        private ArrayList recordDays;
+        private Hashtable dayFlags;
         private datadetail ddt_3;
         private IniSettings ini;
     }

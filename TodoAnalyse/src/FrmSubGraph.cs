@@ -17,13 +17,13 @@ namespace TodoAnalyse
 
         private IniSettings ini;
 
-        public FrmSubGraph(FrmGraph f, datadetail d1,datadetail d2, IniSettings ii, ArrayList aryKey)
+        public FrmSubGraph(FrmGraph fg, datadetail ddt2,datadetail ddtH2, IniSettings ini, ArrayList aryKey)
         {
             InitializeComponent();
-            fg = f;
-            ddt2 = d1;
-            ddtH2 = d2;
-            this.ini = ii;
+            this.fg = fg;
+            this.ddt2 = ddt2;
+            this.ddtH2 = ddtH2;
+            this.ini = ini;
 
             string ss = this.ini.get("subgraph");
             checkBox1.Checked = ss.Equals("1");
