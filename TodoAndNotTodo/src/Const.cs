@@ -8,7 +8,7 @@ namespace TodoAndNotTodo
     public class Const
     {
         /// <summary>
-        /// Fixed numeric settings shared across forms.
+        /// Field indexes of a task in data/todo.txt: the estimate in minutes and the start stamp.
         /// </summary>
         public const int sagyo_3 = 3;
         public const int start_4 = 4;

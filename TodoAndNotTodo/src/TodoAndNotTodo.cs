@@ -155,7 +155,7 @@ namespace TodoAndNotTodo
 			if(dtm!=date) {
 				for(int i=0;i<ddtS.ary0.Count;i++) {
 					string[] str_3 = (string[])ddtS.ary1[i];
-					int youbi = int.Parse(DateTime.Now.AddHours(-3).DayOfWeek.ToString("d"))+1;
+					int youbi = (int)DateTime.Now.AddHours(-3).DayOfWeek+1;
 					if(str_3[1].Substring(0,1)=="1") {
 						if(str_3[1].Substring(youbi,1)=="1") {
 							string[] str1 = {str_3[2],str_3[3],"White",str_3[4]};
@@ -180,7 +180,7 @@ namespace TodoAndNotTodo
 				string[] str = {clsini.get("txtTome"),"","White"};
 				ddt1.update(str,"");
 				dtm = DateTime.Now.ToString("yyyyMMddHHmm");
-				ddt1.set(str[0],4,dtm);
+				ddt1.set(str[0],Const.start_4,dtm);
 
 				ddt1.sort();
 			}
@@ -226,7 +226,7 @@ namespace TodoAndNotTodo
 		public void PreEnd()
 		{
 			for(int i=0;i<ddt1.ary1.Count;i++) {
-				string dtm = ddt1.get_from_0_to_1(ddt1.ary0[i].ToString(),4);
+				string dtm = ddt1.get_from_0_to_1(ddt1.ary0[i].ToString(),Const.start_4);
 				if(dtm.Length>0) {
 					timeend(ddt1.ary0[i].ToString(),dtm);
 				}
@@ -522,7 +522,7 @@ namespace TodoAndNotTodo
 			this.BtnHelp.TabIndex = 17;
 			this.BtnHelp.Text = "ヘルプ";
 			this.BtnHelp.UseVisualStyleBackColor = true;
-			this.BtnHelp.Click += new System.EventHandler(this.button1_Click);
+			this.BtnHelp.Click += new System.EventHandler(this.BtnHelp_Click);
 			// 
 			// BtnSchedule
 			// 
@@ -841,7 +841,7 @@ namespace TodoAndNotTodo
 			DialogResult result;
 			// A white BtnCheck means checks were changed but not recorded today.
 			if(this.BtnCheck.BackColor==Color.White) {
-				result = result = MessageBox.Show("チェックを更新しますか？","メッセージ",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
+				result = MessageBox.Show("チェックを更新しますか？","メッセージ",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 				
 				if(result==DialogResult.Yes) {
 					//処理
@@ -1158,7 +1158,7 @@ namespace TodoAndNotTodo
 			// Only the Days, Hours and Minutes parts are used, so seconds are dropped. For
 			// example, 1 day 2 h 5 min gives 1440 + 120 + 5 = 1565.
 			keika += fromtime.Minutes+fromtime.Hours*60+fromtime.Days*60*24;
-			ddt1.set(key,4,"");
+			ddt1.set(key,Const.start_4,"");
 			if(keika>0) {
 				ddt1.set(key,5,keika.ToString());
 			} else {
@@ -1299,7 +1299,7 @@ namespace TodoAndNotTodo
 			}
 			if(startInt!=-1) {
 				//日にちをストリングスで持つ
-				string dtstr = ddt1.get_from_0_to_1(listViewTodo.Items[startInt].Text,4);
+				string dtstr = ddt1.get_from_0_to_1(listViewTodo.Items[startInt].Text,Const.start_4);
 				DateTime startdtm = DateTime.Now;
 				// With nothing running, row 0 is shown as starting now, but its remaining time is
 				// still chained from now.
@@ -1400,7 +1400,7 @@ namespace TodoAndNotTodo
 					listViewTodo.Items[listViewTodo.Items.Count-1].SubItems.Add(ddt1.get_1(i,1));
 					string bg = ddt1.get_1(i,2);
 					setColor(listViewTodo.Items[listViewTodo.Items.Count-1],bg);
-					string jikan = ddt1.get_1(i,3);
+					string jikan = ddt1.get_1(i,Const.sagyo_3);
 					listViewTodo.Items[listViewTodo.Items.Count-1].SubItems.Add(Util.getTimeStr(jikan));
 					//経過時間
 					listViewTodo.Items[listViewTodo.Items.Count-1].SubItems.Add("");
@@ -1408,7 +1408,7 @@ namespace TodoAndNotTodo
 					listViewTodo.Items[listViewTodo.Items.Count-1].SubItems.Add("");
 					//終了時刻
 					listViewTodo.Items[listViewTodo.Items.Count-1].SubItems.Add("");
-					timeXtime(ddt1.get_1(i,4),ddt1.get_1(i,5),listViewTodo.Items[listViewTodo.Items.Count-1]);
+					timeXtime(ddt1.get_1(i,Const.start_4),ddt1.get_1(i,5),listViewTodo.Items[listViewTodo.Items.Count-1]);
 				}
 			}
 			timetime_calc_loop();
@@ -1580,7 +1580,7 @@ namespace TodoAndNotTodo
 			listView1.Refresh();
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void BtnHelp_Click(object sender, System.EventArgs e)
 		{
 			string appPath = Util.GetAppPath("TodoAndNotTodoHelp");
 			string htmlPath = Path.Combine(appPath,"help.html");
@@ -1814,7 +1814,7 @@ namespace TodoAndNotTodo
 		{
 			if(listViewTodo.SelectedItems.Count>0) {
 				//まず終了させる
-				string dtm = ddt1.get_from_0_to_1(listViewTodo.SelectedItems[0].Text,4);
+				string dtm = ddt1.get_from_0_to_1(listViewTodo.SelectedItems[0].Text,Const.start_4);
 				// A stamp in field 4 means the task is running, so this click stops it instead of
 				// starting it.
 				if(dtm.Length>0) {
@@ -1828,7 +1828,7 @@ namespace TodoAndNotTodo
 				PreEnd();
 
 				dtm = DateTime.Now.ToString("yyyyMMddHHmm");
-				ddt1.set(listViewTodo.SelectedItems[0].Text,4,dtm);
+				ddt1.set(listViewTodo.SelectedItems[0].Text,Const.start_4,dtm);
 				timeXtime(dtm,ddt1.get_from_0_to_1(listViewTodo.SelectedItems[0].Text,5),listViewTodo.SelectedItems[0]);
 				timetime_calc_loop();
 			}
@@ -1884,7 +1884,7 @@ namespace TodoAndNotTodo
 				// The estimate changes in 5-minute steps and never goes below 0.
 				jikaninttemp += 5;
 				listViewTodo.SelectedItems[0].SubItems[2].Text = Util.getTimeStr(jikaninttemp.ToString());
-				ddt1.set(listViewTodo.SelectedItems[0].Text,3,jikaninttemp.ToString());
+				ddt1.set(listViewTodo.SelectedItems[0].Text,Const.sagyo_3,jikaninttemp.ToString());
 				issort = true;
 			}
 		}
@@ -1899,7 +1899,7 @@ namespace TodoAndNotTodo
 					jikaninttemp = 0;
 				}
 				listViewTodo.SelectedItems[0].SubItems[2].Text = Util.getTimeStr(jikaninttemp.ToString());
-				ddt1.set(listViewTodo.SelectedItems[0].Text,3,jikaninttemp.ToString());
+				ddt1.set(listViewTodo.SelectedItems[0].Text,Const.sagyo_3,jikaninttemp.ToString());
 			}
 		}
 
@@ -1927,7 +1927,7 @@ namespace TodoAndNotTodo
 			string[] ary;
 			
 			//時間の終了処理
-			string dtm = ddt1.get_from_0_to_1(key,4);
+			string dtm = ddt1.get_from_0_to_1(key,Const.start_4);
 			if(dtm.Length>0) {
 				DateTime mE = DateTime.ParseExact(dtm,"yyyyMMddHHmm",null);
 				TimeSpan fromtime = getdtdf(mE);
@@ -1937,7 +1937,7 @@ namespace TodoAndNotTodo
 				} catch(Exception) {
 				}
 				keika += fromtime.Minutes+fromtime.Hours*60+fromtime.Days*60*24;
-				ddt1.set(key,4,"");
+				ddt1.set(key,Const.start_4,"");
 				if(keika>0) {
 					ddt1.set(key,5,keika.ToString());
 				} else {

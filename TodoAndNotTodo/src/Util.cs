@@ -147,7 +147,7 @@ namespace TodoAndNotTodo
 		{
 			DateTime dtm=DateTime.ParseExact(str,"yyyy/MM/dd HH:mm:ss",null);
 			// The string lists the weekdays from Sunday, matching DayOfWeek 0 to 6.
-			string week="日月火水木金土".Substring(int.Parse(((int)dtm.DayOfWeek).ToString("d")),1);
+			string week="日月火水木金土".Substring((int)dtm.DayOfWeek,1);
 			return week;
 		}
 
