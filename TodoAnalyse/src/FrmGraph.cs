@@ -430,8 +430,8 @@ namespace TodoAnalyse
 
 
                 // 前の週　以前の週
-                double yp = (tmpd1[0] / max) * plotWidth;
-                double yn = (tmpd2[0] / max) * plotWidth;
+                double xp = (tmpd1[0] / max) * plotWidth;
+                double xn = (tmpd2[0] / max) * plotWidth;
                 // y runs top-down, so the largest value sits at the top; when every value is 0
                 // (a maxRate or maxCount of 0) the line lies on the bottom edge.
                 double dp = maxRate == 0 ? plotHeight : (maxRate - tmpd1[1]) / maxRate * plotHeight;
@@ -441,11 +441,11 @@ namespace TodoAnalyse
 
                 if (detailStr.Contains(" ○率 "))
                 {
-                    g.DrawLine(ratePen, (int)yp + leftw, (int)dp + leftw, (int)yn + leftw, (int)dn + leftw);
+                    g.DrawLine(ratePen, (int)xp + leftw, (int)dp + leftw, (int)xn + leftw, (int)dn + leftw);
                 }
                 if (detailStr.Contains(" カウント "))
                 {
-                    g.DrawLine(countPen, (int)yp + leftw + 1, (int)dp2 + leftw, (int)yn + leftw + 1, (int)dn2 + leftw);
+                    g.DrawLine(countPen, (int)xp + leftw + 1, (int)dp2 + leftw, (int)xn + leftw + 1, (int)dn2 + leftw);
                 }
                 for (int dch = 3; dch < nextSlot; dch++)
                 {
@@ -477,7 +477,7 @@ namespace TodoAnalyse
                     }
                     // Each detail line is shifted right by its slot index so that lines with equal
                     // values do not fully overlap.
-                    g.DrawLine(itemPens[dch], (int)yp + leftw+dch-1, (int)dJ1Point + leftw, (int)yn + leftw+dch-1, (int)dJ2Point + leftw);
+                    g.DrawLine(itemPens[dch], (int)xp + leftw+dch-1, (int)dJ1Point + leftw, (int)xn + leftw+dch-1, (int)dJ2Point + leftw);
                 }
             }
             // グラフ枠線作成
